@@ -1,0 +1,9 @@
+using DocumentFormat.OpenXml.Packaging;
+
+namespace Dial.ExcelLibrary.Creation.Abstractions
+{
+    public interface ISpreadsheetCreator
+    {
+        void AddStringTablePart(SpreadsheetDocument spreadsheetDocument);
+    }
+}
