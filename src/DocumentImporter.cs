@@ -22,13 +22,14 @@ namespace Dial.ExcelLibrary.Importing
         {
             if (!string.IsNullOrEmpty(filepath) && File.Exists(filepath))
             {
-                // The passed model is disposed here, so callers must keep only the returned model.
-                excelLibraryModel.Dispose();
+                // The passed model is disposed once the new one opens; callers must keep only the returned model.
+                var passedModel = excelLibraryModel;
                 excelLibraryModel = new ExcelLibraryModel();
 
                 var srcBuffer = File.ReadAllBytes(filepath);
                 excelLibraryModel.MemoryStream.Write(srcBuffer, 0, srcBuffer.Length);
                 OpenSpreadsheetDocument(excelLibraryModel);
+                passedModel.Dispose();
             }
 
             return excelLibraryModel;
@@ -38,11 +39,12 @@ namespace Dial.ExcelLibrary.Importing
         {
             if (newMemoryStream != null && newMemoryStream.CanRead)
             {
-                excelLibraryModel.Dispose();
+                var passedModel = excelLibraryModel;
                 excelLibraryModel = new ExcelLibraryModel();
                 // WriteTo copies the whole buffer whatever the source Position is.
                 newMemoryStream.WriteTo(excelLibraryModel.MemoryStream);
                 OpenSpreadsheetDocument(excelLibraryModel);
+                passedModel.Dispose();
             }
             
             return excelLibraryModel;
@@ -69,7 +71,13 @@ namespace Dial.ExcelLibrary.Importing
             catch (DocumentFormat.OpenXml.Packaging.OpenXmlPackageException e)
             {
                 // Only package errors are wrapped; any other exception passes through unchanged.
+                excelLibraryModel.Dispose();
                 throw new OpenSpreadsheetDocumentException("The file is invalid", e);
+            }
+            catch
+            {
+                excelLibraryModel.Dispose();
+                throw;
             }
 
             if (excelLibraryModel.SpreadsheetDocument.WorkbookPart?.SharedStringTablePart == null)

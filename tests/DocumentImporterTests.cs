@@ -77,11 +77,13 @@ namespace Dial.ExcelLibrary.Tests
         {
             var stream = new MemoryStream();
             new ZipArchive(stream, ZipArchiveMode.Create, true).Dispose();
+            using var passed = new ExcelLibraryModel();
 
-            var e = Assert.Throws<OpenSpreadsheetDocumentException>(() => _importer.OpenDocument(stream, new ExcelLibraryModel()));
+            var e = Assert.Throws<OpenSpreadsheetDocumentException>(() => _importer.OpenDocument(stream, passed));
 
             Assert.Equal("The file is invalid", e.Message);
             Assert.IsType<OpenXmlPackageException>(e.InnerException);
+            Assert.True(passed.MemoryStream.CanRead);
         }
     }
 }
