@@ -8,11 +8,11 @@ namespace Dial.ExcelLibrary.Importing
 {
     public class DocumentImporter : IDocumentImporter
     {
-        private readonly ISpreadsheetCreator _emptySpreadsheetDocument;
+        private readonly ISpreadsheetCreator _spreadsheetCreator;
 
         public DocumentImporter(ISpreadsheetCreator spreadsheetCreator)
         {
-            _emptySpreadsheetDocument = spreadsheetCreator;
+            _spreadsheetCreator = spreadsheetCreator;
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace Dial.ExcelLibrary.Importing
 
             if (excelLibraryModel.SpreadsheetDocument.WorkbookPart?.SharedStringTablePart == null)
             {
-                _emptySpreadsheetDocument.AddStringTablePart(excelLibraryModel.SpreadsheetDocument);
+                _spreadsheetCreator.AddStringTablePart(excelLibraryModel.SpreadsheetDocument);
             }
         }
     }
